@@ -2,8 +2,7 @@ using System.Text.Json.Serialization;
 
 namespace AlriNex
 {
-    // Program lowercases each whole line before it is deserialised, so the names on the wire
-    // are lowercase; the answer uses the same style.
+    // Program lowercases each whole line, so the names on the wire are lowercase.
     class GpioRequest
     {
         [JsonPropertyName("id")] public string Id { get; set; }

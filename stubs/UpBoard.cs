@@ -8,36 +8,27 @@ using Windows.Devices.Gpio.Provider;
 
 namespace UpNetlib
 {
-    // The bridge to the board's driver; the files need no connection, so it holds nothing.
+    // The files need no connection to a driver, so the bridge holds nothing.
     public class UpNetBridge { }
 }
 
 namespace NetUp.NetGPIO
 {
-    public class UPGpioProvider : IGpioProvider, IGpioControllerProvider
+    public class UPGpioProvider : IGpioProvider
     {
         public static UPGpioProvider Instance { get; } = new UPGpioProvider();
 
-        private static string Board => Environment.GetEnvironmentVariable("UP_GPIO_DIR");
-
-        // No board folder, no controller.
-        public IReadOnlyList<IGpioControllerProvider> GetControllers() =>
-            Directory.Exists(Board) ? new[] { this } : Array.Empty<IGpioControllerProvider>();
-
-        public IGpioPinProvider OpenPinProvider(int pin)
+        public IReadOnlyList<GpioController> GetControllers()
         {
-            var path = Path.Combine(Board, pin.ToString());
-            if (!File.Exists(path)) throw new ArgumentException($"Pin {pin} is not on the UP board.");
-            return new UPGpioPin(path);
+            var board = Environment.GetEnvironmentVariable("UP_GPIO_DIR");
+            return Directory.Exists(board) ? new[] { new GpioController(pin => OpenPin(board, pin)) } : new GpioController[0];
         }
-    }
 
-    class UPGpioPin : IGpioPinProvider
-    {
-        private readonly string path;
-
-        public UPGpioPin(string path) => this.path = path;
-
-        public void Write(GpioPinValue value) => File.WriteAllText(path, value == GpioPinValue.High ? "1" : "0");
+        private static Action<GpioPinValue> OpenPin(string board, int pin)
+        {
+            var path = Path.Combine(board, pin.ToString());
+            if (!File.Exists(path)) throw new ArgumentException($"Pin {pin} is not on the UP board.");
+            return value => File.WriteAllText(path, value == GpioPinValue.High ? "1" : "0");
+        }
     }
 }

@@ -1,50 +1,44 @@
 // Stand-in for the GPIO API of Windows 10 IoT (Windows.Devices.Gpio), the program's host, which
-// no machine here has: the members Program calls, passing pins on to a provider.
+// no machine here has: the members Program calls, handing pins on to a board's provider.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Threading.Tasks;
 using Windows.Devices.Gpio.Provider;
 
 namespace Windows.Devices.Gpio
 {
-    public enum GpioSharingMode { Exclusive, SharedReadOnly }
+    public enum GpioSharingMode { SharedReadOnly }
 
-    public enum GpioPinDriveMode { Input, Output }
+    public enum GpioPinDriveMode { Output }
 
     public enum GpioPinValue { Low, High }
 
     public class GpioController
     {
-        private readonly IGpioControllerProvider provider;
+        // Opens a pin by number, throwing for a pin the board lacks, and gives what writes it.
+        private readonly Func<int, Action<GpioPinValue>> openPin;
 
-        private GpioController(IGpioControllerProvider provider) => this.provider = provider;
+        public GpioController(Func<int, Action<GpioPinValue>> openPin) => this.openPin = openPin;
 
         // No GPIO is exposed through the standard provider here.
         public static GpioController GetDefault() => null;
 
         public static Task<IReadOnlyList<GpioController>> GetControllersAsync(IGpioProvider provider) =>
-            Task.FromResult<IReadOnlyList<GpioController>>(
-                provider.GetControllers().Select(c => new GpioController(c)).ToList());
+            Task.FromResult(provider.GetControllers());
 
-        public GpioPin OpenPin(int pinNumber, GpioSharingMode sharingMode) =>
-            new GpioPin(provider.OpenPinProvider(pinNumber));
+        public GpioPin OpenPin(int pinNumber, GpioSharingMode sharingMode) => new GpioPin(openPin(pinNumber));
     }
 
     public class GpioPin : IDisposable
     {
-        private readonly IGpioPinProvider provider;
-        private GpioPinDriveMode driveMode = GpioPinDriveMode.Input;
+        private readonly Action<GpioPinValue> write;
 
-        internal GpioPin(IGpioPinProvider provider) => this.provider = provider;
+        internal GpioPin(Action<GpioPinValue> write) => this.write = write;
 
-        public void SetDriveMode(GpioPinDriveMode driveMode) => this.driveMode = driveMode;
+        // Program sets each pin as an output before it writes; a file needs no drive mode.
+        public void SetDriveMode(GpioPinDriveMode driveMode) { }
 
-        // Only a pin set as an output drives its value.
-        public void Write(GpioPinValue value)
-        {
-            if (driveMode == GpioPinDriveMode.Output) provider.Write(value);
-        }
+        public void Write(GpioPinValue value) => write(value);
 
         public void Dispose() { }
     }
@@ -54,16 +48,6 @@ namespace Windows.Devices.Gpio.Provider
 {
     public interface IGpioProvider
     {
-        IReadOnlyList<IGpioControllerProvider> GetControllers();
-    }
-
-    public interface IGpioControllerProvider
-    {
-        IGpioPinProvider OpenPinProvider(int pin);
-    }
-
-    public interface IGpioPinProvider
-    {
-        void Write(GpioPinValue value);
+        IReadOnlyList<GpioController> GetControllers();
     }
 }
