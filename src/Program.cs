@@ -101,7 +101,7 @@ namespace AlriNex
             {
                 // The pin is opened and disposed for each command, so nothing is held between
                 // lines.
-                using var pin = controller.OpenPin(request.Pin, GpioSharingMode.SharedReadOnly);
+                using var pin = controller.OpenPin(request.Pin, GpioSharingMode.Exclusive);
                 pin.SetDriveMode(GpioPinDriveMode.Output);
                 pin.Write(request.Mode == "high" ? GpioPinValue.High : GpioPinValue.Low);
             }

@@ -7,7 +7,7 @@ using Windows.Devices.Gpio.Provider;
 
 namespace Windows.Devices.Gpio
 {
-    public enum GpioSharingMode { SharedReadOnly }
+    public enum GpioSharingMode { Exclusive, SharedReadOnly }
 
     public enum GpioPinDriveMode { Output }
 
@@ -26,17 +26,22 @@ namespace Windows.Devices.Gpio
         public static Task<IReadOnlyList<GpioController>> GetControllersAsync(IGpioProvider provider) =>
             Task.FromResult(provider.GetControllers());
 
-        public GpioPin OpenPin(int pinNumber, GpioSharingMode sharingMode) => new GpioPin(openPin(pinNumber));
+        public GpioPin OpenPin(int pinNumber, GpioSharingMode sharingMode) => new GpioPin(openPin(pinNumber), sharingMode);
     }
 
     public class GpioPin : IDisposable
     {
         private readonly Action<GpioPinValue> write;
+        private readonly GpioSharingMode sharingMode;
 
-        internal GpioPin(Action<GpioPinValue> write) => this.write = write;
+        internal GpioPin(Action<GpioPinValue> write, GpioSharingMode sharingMode) =>
+            (this.write, this.sharingMode) = (write, sharingMode);
 
-        // Program sets each pin as an output before it writes; a file needs no drive mode.
-        public void SetDriveMode(GpioPinDriveMode driveMode) { }
+        // A pin opened shared read-only can't be made an output; a file needs no drive mode else.
+        public void SetDriveMode(GpioPinDriveMode driveMode)
+        {
+            if (sharingMode == GpioSharingMode.SharedReadOnly) throw new UnauthorizedAccessException("The pin is open shared read-only.");
+        }
 
         public void Write(GpioPinValue value) => write(value);
 
