@@ -21,7 +21,7 @@ namespace AlriNex
                 // provider; only then is the board's own provider tried.
                 if (controller == null)
                 {
-                    var bridge = new UpNetBridge();
+                    new UpNetBridge();
 
                     var controllers = await GpioController.GetControllersAsync(UPGpioProvider.Instance);
                     
